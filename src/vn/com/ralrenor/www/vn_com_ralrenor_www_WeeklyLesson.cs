@@ -18,21 +18,21 @@ namespace Home4English.vn.com.ralrenor.www {
     [System.Web.Services.WebServiceBindingAttribute(Name="WeeklyLessonSoap", Namespace="http://www.lessonservice.example/")]
     public partial class WeeklyLesson : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        private isOnlineOperationCompletedDelegate isOnlineOperationCompleted;
+        private System.Threading.SendOrPostCallback isOnlineOperationCompleted;
         
-        private isLastVersionOperationCompletedDelegate isLastVersionOperationCompleted;
+        private System.Threading.SendOrPostCallback isLastVersionOperationCompleted;
         
-        private getFileSizeOperationCompletedDelegate getFileSizeOperationCompleted;
+        private System.Threading.SendOrPostCallback getFileSizeOperationCompleted;
         
-        private getFileDataOperationCompletedDelegate getFileDataOperationCompleted;
+        private System.Threading.SendOrPostCallback getFileDataOperationCompleted;
         
-        private getFileSomeDataOperationCompletedDelegate getFileSomeDataOperationCompleted;
+        private System.Threading.SendOrPostCallback getFileSomeDataOperationCompleted;
         
-        private Get3FileNameOperationCompletedDelegate Get3FileNameOperationCompleted;
+        private System.Threading.SendOrPostCallback Get3FileNameOperationCompleted;
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public WeeklyLesson() {
-            string urlSetting = this.Url;
+            string urlSetting = global::Home4English.Properties.Settings.Default.Home4English_vn_com_ralrenor_www_WeeklyLesson;
             if ((urlSetting != null)) {
                 this.Url = urlSetting;
             }
@@ -80,6 +80,14 @@ namespace Home4English.vn.com.ralrenor.www {
         public void Get3FileNameAsync() {
             this.Get3FileNameAsync(null);
         }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void Get3FileNameAsync(object userState) {
+            if ((this.Get3FileNameOperationCompleted == null)) {
+                this.Get3FileNameOperationCompleted = new System.Threading.SendOrPostCallback(this.OnGet3FileNameOperationCompleted);
+            }
+            this.InvokeAsync("Get3FileName", new object[0], this.Get3FileNameOperationCompleted, userState);
+        }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.lessonservice.example/isOnline", RequestNamespace="http://www.lessonservice.example/", ResponseNamespace="http://www.lessonservice.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public bool isOnline() {
@@ -112,14 +120,16 @@ namespace Home4English.vn.com.ralrenor.www {
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.lessonservice.example/isLastVersion", RequestNamespace="http://www.lessonservice.example/", ResponseNamespace="http://www.lessonservice.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
-        public bool isLastVersion() {
-            object[] results = this.Invoke("isLastVersion", new object[0]);
+        public bool isLastVersion(string version) {
+            object[] results = this.Invoke("isLastVersion", new object[] {
+                        version});
             return ((bool)(results[0]));
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public System.IAsyncResult BeginisLastVersion(System.AsyncCallback callback, object asyncState) {
-            return this.BeginInvoke("isLastVersion", new object[0], callback, asyncState);
+        public System.IAsyncResult BeginisLastVersion(string version, System.AsyncCallback callback, object asyncState) {
+            return this.BeginInvoke("isLastVersion", new object[] {
+                        version}, callback, asyncState);
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
@@ -129,16 +139,17 @@ namespace Home4English.vn.com.ralrenor.www {
         }
         
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void isLastVersionAsync() {
-            this.isLastVersionAsync(null);
+        public void isLastVersionAsync(string version) {
+            this.isLastVersionAsync(version, null);
         }
 
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        public void isLastVersionAsync(object userState) {
+        public void isLastVersionAsync(string version, object userState) {
             if ((this.isLastVersionOperationCompleted == null)) {
                 this.isLastVersionOperationCompleted = new System.Threading.SendOrPostCallback(this.OnisLastVersionOperationCompleted);
             }
-            this.InvokeAsync("isLastVersion", new object[0], this.isLastVersionOperationCompleted, userState);
+            this.InvokeAsync("isLastVersion", new object[] {
+                        version}, this.isLastVersionOperationCompleted, userState);
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.lessonservice.example/getFileSize", RequestNamespace="http://www.lessonservice.example/", ResponseNamespace="http://www.lessonservice.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
@@ -163,6 +174,15 @@ namespace Home4English.vn.com.ralrenor.www {
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
         public void getFileSizeAsync(string fileName) {
             this.getFileSizeAsync(fileName, null);
+        }
+
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        public void getFileSizeAsync(string fileName, object userState) {
+            if ((this.getFileSizeOperationCompleted == null)) {
+                this.getFileSizeOperationCompleted = new System.Threading.SendOrPostCallback(this.OngetFileSizeOperationCompleted);
+            }
+            this.InvokeAsync("getFileSize", new object[] {
+                        fileName}, this.getFileSizeOperationCompleted, userState);
         }
         
         [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://www.lessonservice.example/getFileData", RequestNamespace="http://www.lessonservice.example/", ResponseNamespace="http://www.lessonservice.example/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
@@ -241,6 +261,13 @@ namespace Home4English.vn.com.ralrenor.www {
                         count}, this.getFileSomeDataOperationCompleted, userState);
         }
         
+        private void OnGet3FileNameOperationCompleted(object arg) {
+            if ((this.Get3FileNameCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.Get3FileNameCompleted(this, new Get3FileNameCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
         private void OnisOnlineOperationCompleted(object arg) {
             if ((this.isOnlineCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
@@ -252,6 +279,13 @@ namespace Home4English.vn.com.ralrenor.www {
             if ((this.isLastVersionCompleted != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 this.isLastVersionCompleted(this, new isLastVersionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+            }
+        }
+        
+        private void OngetFileSizeOperationCompleted(object arg) {
+            if ((this.getFileSizeCompleted != null)) {
+                System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
+                this.getFileSizeCompleted(this, new getFileSizeCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -292,4 +326,138 @@ namespace Home4English.vn.com.ralrenor.www {
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
     public delegate void isOnlineCompletedEventHandler(object sender, isOnlineCompletedEventArgs e);
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class Get3FileNameCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal Get3FileNameCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public string[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string[])(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class getFileDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal getFileDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public byte[] Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((byte[])(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class getFileSizeCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal getFileSizeCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public long Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((long)(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class getFileSomeDataCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal getFileSomeDataCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public int Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((int)(this.results[0]));
+            }
+        }
+        
+        public byte[] buffer {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((byte[])(this.results[1]));
+            }
+        }
+        
+        public string errorMessage {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((string)(this.results[2]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class isLastVersionCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal isLastVersionCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public bool Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((bool)(this.results[0]));
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "2.0.50727.42")]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class isOnlineCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal isOnlineCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public bool Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((bool)(this.results[0]));
+            }
+        }
+    }
 }
