@@ -358,8 +358,8 @@ namespace Home4English
                 if (!update.isLastVersion(Application.ProductVersion))
                 {
                     MessageBox.Show("WARNING: Quý khách vui lòng cập nhật phiên bản mới nhất của phần mềm Home4English!", "Sunrise Learning - Home4English", MessageBoxButtons.OK, MessageBoxIcon.Warning);
-                    System.Diagnostics.Process.Start("http://www.product-site.example/");
                     Close();
+                    System.Diagnostics.Process.Start("http://www.product-site.example/");
                     return;
                 }
             }

@@ -1,0 +1,49 @@
+using System.Configuration;
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Home4English.Tests
+{
+    public class LessonFolderTests
+    {
+        [Fact]
+        public void SavingAChosenFolderMovesTheLessonsAndKeepsTheFolder()
+        {
+            string oldFolder = Ui.NewFolder("old");
+            string newFolder = Ui.NewFolder("new");
+            File.WriteAllText(Path.Combine(oldFolder, "E261213.h4e"), "lesson");
+            File.WriteAllText(Path.Combine(oldFolder, "notes.txt"), "other");
+            Ui.SetBackUpFolder(oldFolder);
+            Ui.Run(() =>
+            {
+                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
+                form.Show();
+                Ui.Get<FolderBrowserDialog>(form, "brDialogQuanLyBaiHoc").SelectedPath = newFolder;
+                Ui.Click(form, "btnOpenDialog_Click");
+                Ui.Click(form, "btnSave_Click");
+            }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+            Assert.True(File.Exists(Path.Combine(newFolder, "E261213.h4e")));
+            Assert.False(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
+            Assert.True(File.Exists(Path.Combine(oldFolder, "notes.txt")));
+            Assert.Equal(newFolder, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackUpH4E"].Value);
+        }
+
+        [Fact]
+        public void SavingWithNoFolderChosenMovesNothing()
+        {
+            string oldFolder = Ui.NewFolder("old");
+            File.WriteAllText(Path.Combine(oldFolder, "E261213.h4e"), "lesson");
+            Ui.SetBackUpFolder(oldFolder);
+            Ui.Run(() =>
+            {
+                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
+                form.Show();
+                Ui.Click(form, "btnOpenDialog_Click");
+                Ui.Click(form, "btnSave_Click");
+            }, dialog: dialog => Ui.FindButton(dialog, "Cancel").PerformClick());
+            Assert.True(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
+            Assert.Equal(oldFolder, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackUpH4E"].Value);
+        }
+    }
+}
