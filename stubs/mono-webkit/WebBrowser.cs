@@ -222,7 +222,7 @@ namespace Mono.WebKit
             get
             {
                 string text = Regex.Replace(this.Html, "<head[^>]*>.*?</head[^>]*>", "", RegexOptions.Singleline | RegexOptions.IgnoreCase);
-                text = Regex.Replace(text, "<(br|/tr|/p|hr|/h[1-6]|/li|/div)[^>]*>", "\n", RegexOptions.IgnoreCase);
+                text = Regex.Replace(text, "<(br|/tr|/td|/p|hr|/h[1-6]|/li|/div)[^>]*>", "\n", RegexOptions.IgnoreCase);
                 text = Regex.Replace(text, "<[^>]*>", "");
                 text = Regex.Replace(WebUtility.HtmlDecode(text), "[ \t\u00a0]+", " ");
                 return Regex.Replace(text.Trim(), "\\s*\n\\s*", "\r\n");
