@@ -103,18 +103,6 @@ namespace Home4English.Tests
             return messages;
         }
 
-        // Waits on the UI thread, letting its messages run, until done holds.
-        public static void WaitFor(Func<bool> done)
-        {
-            Stopwatch watch = Stopwatch.StartNew();
-            while (!done() && watch.Elapsed < TimeSpan.FromSeconds(60))
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
-            Assert.True(done());
-        }
-
         public static object Call(object target, string method, params object[] args)
         {
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, args);
