@@ -10,11 +10,6 @@ namespace Home4English.Tests
 {
     public class MainWindowTests
     {
-        private static string Page(frmHome4English form, string browser = "wb")
-        {
-            return Ui.Get<WebBrowser>(form, browser).DocumentText;
-        }
-
         // Answers the open dialog as a learner would: notes the folder it starts in, then opens file.
         private static Action<Form> OpenFile(string file, Action<string> startFolder)
         {
@@ -45,7 +40,7 @@ namespace Home4English.Tests
                 frmHome4English form = Ui.OpenMainWindow();
                 Ui.Click(form, "btnHocBaiCu_Click_1");
                 Assert.Equal("Pre-Intermediate >> Unit 12: Travelling >> Introduction", Ui.Get<Label>(form, "lblUnitPath").Text);
-                Assert.Contains("Ticket is ...", Page(form));
+                Assert.Contains("Ticket is ...", Ui.Page(form));
                 form.Dispose();
             }, dialog: OpenFile(oldUnit, folder => startFolder = folder));
             Assert.Equal(backUp.TrimEnd('/'), startFolder.TrimEnd('/'));
@@ -80,14 +75,14 @@ namespace Home4English.Tests
             {
                 frmHome4English form = Ui.OpenMainWindow();
                 Ui.Click(form, "btnTriThucMoi_Click");
-                Assert.Equal(Ui.Resource("Welcome"), Page(form));
+                Assert.Equal(Ui.Resource("Welcome"), Ui.Page(form));
                 Ui.PutLesson("E261213", "E261213", DateTime.Now);
                 Ui.PutLesson("P261213", "P261206", DateTime.Now);
                 foreach (var page in new[] { Tuple.Create("btnTriThucMoi_Click", "Mỗi ngày một từ: family"), Tuple.Create("btnHoiDap_Click", "Hỏi: \"family\" nghĩa là gì?"), Tuple.Create("btnTinKhuyenMai_Click", "Giảm giá thẻ học tháng này"), Tuple.Create("butICard_Click", "Thẻ học Online 3 tháng") })
                 {
                     Ui.Click(form, page.Item1);
-                    Assert.Contains(page.Item2, Page(form));
-                    Assert.Contains(".png\"", Page(form));
+                    Assert.Contains(page.Item2, Ui.Page(form));
+                    Assert.Contains(".png\"", Ui.Page(form));
                 }
                 form.Dispose();
             });
@@ -106,15 +101,15 @@ namespace Home4English.Tests
                 TreeNode root = tree.Nodes["root"];
                 Assert.Equal(new[] { "Hà Nội", "Đà Nẵng", "TP. Hồ Chí Minh" }, new[] { "ndMienBac", "ndMienTrung", "ndMienNam" }.Select(n => root.Nodes[n].Nodes[0].Text));
                 Assert.Same(root.Nodes["ndMienBac"].Nodes[0], tree.SelectedNode);
-                Assert.Contains("Nhà sách Tiến Thọ", Page(form, "wbAgentDetailInfo"));
-                Assert.Contains("tientho@books.example", Page(form, "wbAgentDetailInfo"));
+                Assert.Contains("Nhà sách Tiến Thọ", Ui.Page(form, "wbAgentDetailInfo"));
+                Assert.Contains("tientho@books.example", Ui.Page(form, "wbAgentDetailInfo"));
 
                 MouseEventArgs doubleClick = new MouseEventArgs(MouseButtons.Left, 2, 0, 0, 0);
                 tree.SelectedNode = root.Nodes["ndMienTrung"].Nodes[0];
                 Ui.Call(form, "tvHeThongDaiLy_MouseDoubleClick", tree, doubleClick);
-                Assert.Contains("Nhà sách Đà Nẵng", Page(form, "wbAgentDetailInfo"));
-                Assert.Contains("Mở cửa cả tuần.", Page(form, "wbAgentDetailInfo"));
-                Assert.DoesNotContain("Tiến Thọ", Page(form, "wbAgentDetailInfo"));
+                Assert.Contains("Nhà sách Đà Nẵng", Ui.Page(form, "wbAgentDetailInfo"));
+                Assert.Contains("Mở cửa cả tuần.", Ui.Page(form, "wbAgentDetailInfo"));
+                Assert.DoesNotContain("Tiến Thọ", Ui.Page(form, "wbAgentDetailInfo"));
 
                 root.Nodes["ndMienNam"].Collapse();
                 tree.SelectedNode = root.Nodes["ndMienNam"];
@@ -139,7 +134,7 @@ namespace Home4English.Tests
             }, message => DialogResult.OK);
             Assert.Equal(new[] { "WARNING: Quý khách vui lòng cập nhật bài học mới nhất!" }, messages);
             Assert.Equal("Sunrise Learning - Home4English 1.0.3", first.Text);
-            Assert.Equal(Ui.Resource("Welcome"), Page(first));
+            Assert.Equal(Ui.Resource("Welcome"), Ui.Page(first));
             Assert.Equal("Quý khách đang học tập Online", Ui.Get<ToolTip>(first, "toolTip1").GetToolTip(Ui.Get<PictureBox>(first, "picOnOff")));
             Assert.True(File.Exists(Path.Combine(Ui.TempFolder, "E261213.h4e")));
             string backUp = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackUpH4E"].Value;

@@ -21,11 +21,6 @@ namespace Home4English.Tests
             }
         }
 
-        private static string Page(frmHome4English form, string browser = "wb")
-        {
-            return Ui.Get<WebBrowser>(form, browser).DocumentText;
-        }
-
         [Fact]
         public void TheStaticPagesShowTheirResourcePage()
         {
@@ -33,11 +28,11 @@ namespace Home4English.Tests
             {
                 frmHome4English form = Ui.OpenMainWindow();
                 Ui.Click(form, "butIntroduction_Click");
-                Assert.Equal(Ui.Resource("Intro103"), Page(form));
+                Assert.Equal(Ui.Resource("Intro103"), Ui.Page(form));
                 Ui.Click(form, "butGuidle_Click");
-                Assert.Equal(Ui.Resource("Guidle"), Page(form));
+                Assert.Equal(Ui.Resource("Guidle"), Ui.Page(form));
                 Ui.Click(form, "pictureBox8_Click");
-                Assert.Equal(Ui.Resource("ContactInfo"), Page(form));
+                Assert.Equal(Ui.Resource("ContactInfo"), Ui.Page(form));
                 form.Dispose();
             });
         }
@@ -54,9 +49,9 @@ namespace Home4English.Tests
                 {
                     Ui.Click(form, level.Item1);
                     Assert.Equal(level.Item2 + " >> Introduction", Ui.Get<Label>(form, "lblUnitPath").Text);
-                    Assert.Contains(level.Item4, Page(form));
-                    Assert.Contains("type=\"radio\"", Page(form));
-                    Assert.Contains("<marquee", Page(form, "wbBanner"));
+                    Assert.Contains(level.Item4, Ui.Page(form));
+                    Assert.Contains("type=\"radio\"", Ui.Page(form));
+                    Assert.Contains("<marquee", Ui.Page(form, "wbBanner"));
                     Assert.True(File.Exists(Path.Combine(backUp, level.Item3)));
                 }
                 form.Dispose();
@@ -94,7 +89,7 @@ namespace Home4English.Tests
                     Assert.Equal("Elementary >> Unit 12: My Family >> " + part.Item2, Ui.Get<Label>(form, "lblUnitPath").Text);
                     Assert.Equal(part.Item3, Ui.Get<Panel>(form, "panelViewResult").Visible);
                 }
-                Assert.Contains("family: nhà của tôi.", Page(form));
+                Assert.Contains("family: nhà của tôi.", Ui.Page(form));
                 form.Dispose();
             });
         }
@@ -115,7 +110,7 @@ namespace Home4English.Tests
                 }
                 inputs.Single(i => i.Name == "txtFillGap_1_").SetAttribute("value", "family");
                 Ui.Click(form, "butViewResult_Click");
-                result = Page(form);
+                result = Ui.Page(form);
                 Assert.False(Ui.Get<Panel>(form, "panelViewResult").Visible);
                 form.Dispose();
             });

@@ -188,6 +188,12 @@ namespace Home4English.Tests
             return form;
         }
 
+        // What the learner sees in one of the form's browsers.
+        public static string Page(frmHome4English form, string browser = "wb")
+        {
+            return Get<WebBrowser>(form, browser).DocumentText;
+        }
+
         public static string Resource(string name)
         {
             return (string) typeof(frmHome4English).Assembly.GetType("Home4English.Properties.Resources").GetProperty(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
