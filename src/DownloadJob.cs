@@ -109,9 +109,9 @@ namespace Home4English
         public DownloadJob(string executablePath)
         {
             // Path.GetDirectoryName drops the trailing separator, so one is appended; the Replace
-            // collapses a doubled separator.
+            // collapses a doubled separator, but not the leading one of a network share.
             tempPath = Path.GetDirectoryName(executablePath) + @"\temp\";
-            tempPath = tempPath.Replace("\\\\", "\\");
+            tempPath = tempPath.Substring(0, 1) + tempPath.Substring(1).Replace("\\\\", "\\");
             try
             {
                 Directory.CreateDirectory(tempPath);
@@ -195,7 +195,16 @@ namespace Home4English
                 {
                     // The whole returned buffer is written, so the server's buffer length must
                     // equal bytesRead.
-                    outStream.Write(buffer, 0, buffer.Length);
+                    try
+                    {
+                        outStream.Write(buffer, 0, buffer.Length);
+                    }
+                    catch
+                    {
+                        outStream.Close();
+                        File.Delete(jobInfo.localPath);
+                        throw;
+                    }
 
                     TotalJobDone += bytesRead;
                     // The loop ends only when the byte count reaches the reported size exactly; a
@@ -295,7 +304,8 @@ namespace Home4English
             try
             {
                 // The archive is renamed first so its content can be unpacked under the original
-                // name.
+                // name; a renamed archive left by an earlier run is removed first.
+                File.Delete(zipfilename + "tmp");
                 File.Move(zipfilename, zipfilename + "tmp");
 
                 using (ZipInputStream s = new ZipInputStream(File.OpenRead(zipfilename + "tmp")))
@@ -333,7 +343,12 @@ namespace Home4English
 
                 File.Delete(zipfilename + "tmp");
             }
-            catch { }
+            catch
+            {
+                // A lesson that could not be unpacked is removed so the next update fetches it again.
+                File.Delete(zipfilename);
+                OnError("");
+            }
         }
 
         #endregion Methods

@@ -26,6 +26,7 @@ namespace Home4English
         private int totalQuestion;
         private NameValueCollection exerciseData;
         private bool showUpdated;
+        private static Random random = new Random();
 
 		private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel panel1;
@@ -422,6 +423,7 @@ namespace Home4English
         {
             this.Cursor = Cursors.WaitCursor;
             bool isValidated = false;
+            bool isKept = isOldUnitLearning;
             currentPart = partIndex;
             String filename = getUnitFile();
             if (!filename.Equals(""))
@@ -435,6 +437,7 @@ namespace Home4English
                     {
                         if (!(onlineDate.AddDays(4) < DateTime.Now))
                         {
+                            isKept = true;
                             if (loadPart(partIndex, data))
                             {
                                 setPanelStudy(partIndex);
@@ -455,7 +458,7 @@ namespace Home4English
             this.Cursor = Cursors.Default;
             if (!isValidated)
             {
-                deleteFile(filename);
+                if (!isKept) deleteFile(filename);
                 DialogResult result = MessageBox.Show("WARNING: Quý khách vui lòng cập nhật bài học mới nhất!", "Sunrise Learning - Home4English", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 if (result == DialogResult.OK)
                 {
@@ -698,7 +701,7 @@ namespace Home4English
         {
             string innerContent = "";
             innerContent = "<b>Quý khách thân mến</b><br/>Dưới đây là kết quả và đáp án bài luyện tập của quý khách vào thời điểm: ";
-            innerContent = innerContent + DateTime.Now.ToString("dd/MM/yyyy hh:mm:ss");
+            innerContent = innerContent + DateTime.Now.ToString("dd/MM/yyyy HH:mm:ss");
             innerContent = innerContent + "<br/>Bài làm của bạn được <b>" + mark + "/" + totalQuestion + "</b>";
             innerContent = "<tr><td><table style=\"width: 100%; padding-left: 10px;\" border=\"0\"><tr><td width='5'>&nbsp;</td><td align='center' style='background-color: #cae6ca'>" + innerContent + "</td><td width='5'>&nbsp;</td></tr></table></td></tr>";
             return innerContent;
@@ -888,7 +891,6 @@ namespace Home4English
         private string buildABCDContent(DataRow dr, int index)
         {
             string innerContent = "";
-            Random random = new Random((int)DateTime.Now.Ticks);
             NameValueCollection answer = new NameValueCollection();
             answer.Add("A", dr["answer_a"].ToString());
             answer.Add("B", dr["answer_b"].ToString());
@@ -1371,7 +1373,7 @@ namespace Home4English
         {
             if (isOldUnitLearning) { return currentFileFullPath; } else { 
             string exePath = Path.GetDirectoryName(Application.ExecutablePath) + "\\temp\\";
-            exePath = exePath.Replace("\\\\", "\\");
+            exePath = exePath.Substring(0, 1) + exePath.Substring(1).Replace("\\\\", "\\");
             try
             {
                 Directory.CreateDirectory(exePath);
@@ -1443,6 +1445,7 @@ namespace Home4English
         private void butViewResult_Click(object sender, System.EventArgs e)
         {
             bool isSucess = false;
+            bool isKept = isOldUnitLearning;
             this.Cursor = Cursors.WaitCursor;
             this.getExerciseData();
             String filename = getUnitFile();
@@ -1456,6 +1459,7 @@ namespace Home4English
                     {
                         if (!(onlineDate.AddDays(4) < DateTime.Now))
                         {
+                            isKept = true;
                             if (loadPartResult(currentPart, data))
                             {
                                 isSucess = true;
@@ -1474,7 +1478,7 @@ namespace Home4English
             this.Cursor = Cursors.Default;
             if (!isSucess)
             {
-                deleteFile(filename);
+                if (!isKept) deleteFile(filename);
                 DialogResult result = MessageBox.Show("WARNING: Quý khách vui lòng cập nhật bài học mới nhất!", "Sunrise Learning - Home4English", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning, MessageBoxDefaultButton.Button1);
                 if (result == DialogResult.OK)
                 {
@@ -1873,7 +1877,7 @@ namespace Home4English
                 DataTable dt = ds.Tables["tbl_agent_category"];
                 if (dt != null && dt.Rows.Count > 0)
                 {
-                    TreeNode root = tvHeThongDaiLy.TopNode;
+                    TreeNode root = tvHeThongDaiLy.Nodes[0];
                     getLocalAgentCategory(dt, root, 3);
                     getLocalAgentCategory(dt, root, 2);
                     getLocalAgentCategory(dt, root, 1);
@@ -2129,8 +2133,8 @@ namespace Home4English
 
         private void btnAgentSystem_Click(object sender, System.EventArgs e)
         {
-            buildAgentSystem();
             setPanelViewAgentSystem(); 
+            buildAgentSystem();
         }
 
         private void pictureBox1_Click(object sender, System.EventArgs e)

@@ -66,9 +66,9 @@ namespace Home4English
                         for (i = 0; i <= (files.Length - 1); i++)
                         {
                             FileInfo info4 = files[i];
-                            // MoveTo throws if the target already has a file of that name; the
-                            // catch ends the loop, keeping earlier moves.
-                            info4.MoveTo(info2 + @"\" + info4.Name);
+                            // A lesson the new folder already holds is left where it is, as the
+                            // backup does, so the other lessons still move.
+                            if (!File.Exists(info2 + @"\" + info4.Name)) info4.MoveTo(info2 + @"\" + info4.Name);
                         }
                     }
                     // Without this refresh, later reads through ConfigurationManager.AppSettings
@@ -77,6 +77,7 @@ namespace Home4English
                 }
                 catch
                 {
+                    MessageBox.Show("WARNING: Không thể lưu thư mục bài học, xin quý khách vui lòng thử lại!", "Sunrise Learning - Home4English", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 }
             }
             // The form closes whether or not a folder was chosen or saving succeeded.

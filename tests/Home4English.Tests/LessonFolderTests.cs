@@ -14,8 +14,10 @@ namespace Home4English.Tests
             string newFolder = Ui.NewFolder("new");
             File.WriteAllText(Path.Combine(oldFolder, "E261213.h4e"), "lesson");
             File.WriteAllText(Path.Combine(oldFolder, "notes.txt"), "other");
+            File.WriteAllText(Path.Combine(oldFolder, "E261206.h4e"), "lesson");
+            File.WriteAllText(Path.Combine(newFolder, "E261206.h4e"), "lesson");
             Ui.SetBackUpFolder(oldFolder);
-            Ui.Run(() =>
+            var messages = Ui.Run(() =>
             {
                 frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
                 form.Show();
@@ -23,10 +25,31 @@ namespace Home4English.Tests
                 Ui.Click(form, "btnOpenDialog_Click");
                 Ui.Click(form, "btnSave_Click");
             }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+            Assert.Empty(messages);
             Assert.True(File.Exists(Path.Combine(newFolder, "E261213.h4e")));
             Assert.False(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
             Assert.True(File.Exists(Path.Combine(oldFolder, "notes.txt")));
             Assert.Equal(newFolder, ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None).AppSettings.Settings["BackUpH4E"].Value);
+        }
+
+        [Fact]
+        public void AFolderThatCannotBeSavedIsReported()
+        {
+            string oldFolder = Ui.NewFolder("old");
+            string newFolder = Ui.NewFolder("new");
+            File.WriteAllText(Path.Combine(oldFolder, "E261213.h4e"), "lesson");
+            Ui.SetBackUpFolder(oldFolder);
+            var messages = Ui.Run(() =>
+            {
+                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
+                form.Show();
+                Ui.Get<FolderBrowserDialog>(form, "brDialogQuanLyBaiHoc").SelectedPath = newFolder;
+                Ui.Click(form, "btnOpenDialog_Click");
+                Directory.Delete(newFolder);
+                Ui.Click(form, "btnSave_Click");
+            }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+            Assert.Equal(new[] { "WARNING: Không thể lưu thư mục bài học, xin quý khách vui lòng thử lại!" }, messages);
+            Assert.True(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
         }
 
         [Fact]

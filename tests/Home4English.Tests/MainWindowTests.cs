@@ -3,6 +3,7 @@ using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Xunit;
 
@@ -34,16 +35,19 @@ namespace Home4English.Tests
             }
             string oldUnit = Path.Combine(backUp, "P261129.h4e");
             File.Move(Ui.PutLesson("P261213", "P261129", DateTime.Now.AddDays(-14)), oldUnit);
+            File.WriteAllText(oldUnit, Regex.Replace(File.ReadAllText(oldUnit), "<tbl_course_unit_part><course_part_id>8<.*", ""));
             string startFolder = null;
-            Ui.Run(() =>
+            var messages = Ui.Run(() =>
             {
                 frmHome4English form = Ui.OpenMainWindow();
                 Ui.Click(form, "btnHocBaiCu_Click_1");
                 Assert.Equal("Pre-Intermediate >> Unit 12: Travelling >> Introduction", Ui.Get<Label>(form, "lblUnitPath").Text);
                 Assert.Contains("Ticket is ...", Ui.Page(form));
+                Ui.Click(form, "butTranslateExample_Click");
                 form.Dispose();
             }, dialog: OpenFile(oldUnit, folder => startFolder = folder));
             Assert.Equal(backUp.TrimEnd('/'), startFolder.TrimEnd('/'));
+            Assert.Equal(new[] { "WARNING: Quý khách vui lòng cập nhật bài học mới nhất!" }, messages);
             Assert.True(File.Exists(oldUnit));
         }
 

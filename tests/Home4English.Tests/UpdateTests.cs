@@ -22,6 +22,7 @@ namespace Home4English.Tests
             Ui.SetLastUpdate(DateTime.Now.AddDays(-5));
             Directory.CreateDirectory(Ui.TempFolder);
             File.WriteAllText(Path.Combine(Ui.TempFolder, "P261213.h4e"), "kept");
+            File.WriteAllText(Path.Combine(Ui.TempFolder, "E261213.h4etmp"), "left by an interrupted update");
             Ui.Run(() => new frmUpdate().ShowDialog());
             foreach (string name in new[] { "E261213.h4e", "I261213.h4e" })
             {
