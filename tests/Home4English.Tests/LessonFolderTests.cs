@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.IO;
 using System.Windows.Forms;
@@ -7,6 +9,20 @@ namespace Home4English.Tests
 {
     public class LessonFolderTests
     {
+        // Chooses newFolder in the folder dialog and saves it; beforeSave runs in between. Returns the messages shown.
+        private static List<string> ChooseAndSave(string newFolder, Action beforeSave)
+        {
+            return Ui.Run(() =>
+            {
+                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
+                form.Show();
+                Ui.Get<FolderBrowserDialog>(form, "brDialogQuanLyBaiHoc").SelectedPath = newFolder;
+                Ui.Click(form, "btnOpenDialog_Click");
+                beforeSave();
+                Ui.Click(form, "btnSave_Click");
+            }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+        }
+
         [Fact]
         public void SavingAChosenFolderMovesTheLessonsAndKeepsTheFolder()
         {
@@ -17,14 +33,7 @@ namespace Home4English.Tests
             File.WriteAllText(Path.Combine(oldFolder, "E261206.h4e"), "lesson");
             File.WriteAllText(Path.Combine(newFolder, "E261206.h4e"), "lesson");
             Ui.SetBackUpFolder(oldFolder);
-            var messages = Ui.Run(() =>
-            {
-                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
-                form.Show();
-                Ui.Get<FolderBrowserDialog>(form, "brDialogQuanLyBaiHoc").SelectedPath = newFolder;
-                Ui.Click(form, "btnOpenDialog_Click");
-                Ui.Click(form, "btnSave_Click");
-            }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+            var messages = ChooseAndSave(newFolder, () => { });
             Assert.Empty(messages);
             Assert.True(File.Exists(Path.Combine(newFolder, "E261213.h4e")));
             Assert.False(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
@@ -39,15 +48,7 @@ namespace Home4English.Tests
             string newFolder = Ui.NewFolder("new");
             File.WriteAllText(Path.Combine(oldFolder, "E261213.h4e"), "lesson");
             Ui.SetBackUpFolder(oldFolder);
-            var messages = Ui.Run(() =>
-            {
-                frmQuanLyBaiHoc form = new frmQuanLyBaiHoc();
-                form.Show();
-                Ui.Get<FolderBrowserDialog>(form, "brDialogQuanLyBaiHoc").SelectedPath = newFolder;
-                Ui.Click(form, "btnOpenDialog_Click");
-                Directory.Delete(newFolder);
-                Ui.Click(form, "btnSave_Click");
-            }, dialog: dialog => Ui.FindButton(dialog, "OK").PerformClick());
+            var messages = ChooseAndSave(newFolder, () => Directory.Delete(newFolder));
             Assert.Equal(new[] { "WARNING: Không thể lưu thư mục bài học, xin quý khách vui lòng thử lại!" }, messages);
             Assert.True(File.Exists(Path.Combine(oldFolder, "E261213.h4e")));
         }
