@@ -52,23 +52,23 @@ namespace Home4English
                     Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
                     // The old folder is read before the key is overwritten, since it is needed
                     // afterwards to find the files to move.
-                    string str = config.AppSettings.Settings["BackUpH4E"].Value.Trim();
+                    string oldFolder = config.AppSettings.Settings["BackUpH4E"].Value.Trim();
                     config.AppSettings.Settings.Remove("BackUpH4E");
                     config.AppSettings.Settings.Add("BackUpH4E", this.txtQuanLyBaiHoc.Text.Trim());
                     // The new folder is saved before any file moves, so if a move throws, the
                     // setting already names the new folder and unmoved files stay behind.
                     config.Save(ConfigurationSaveMode.Modified);
-                    DirectoryInfo info = new DirectoryInfo(str);
-                    DirectoryInfo info2 = new DirectoryInfo(this.txtQuanLyBaiHoc.Text.Trim());
-                    if (info.Exists)
+                    DirectoryInfo oldDir = new DirectoryInfo(oldFolder);
+                    DirectoryInfo newDir = new DirectoryInfo(this.txtQuanLyBaiHoc.Text.Trim());
+                    if (oldDir.Exists)
                     {
-                        files = info.GetFiles("*.h4e", SearchOption.TopDirectoryOnly);
+                        files = oldDir.GetFiles("*.h4e", SearchOption.TopDirectoryOnly);
                         for (i = 0; i <= (files.Length - 1); i++)
                         {
-                            FileInfo info4 = files[i];
+                            FileInfo file = files[i];
                             // A lesson the new folder already holds is left where it is, as the
                             // backup does, so the other lessons still move.
-                            if (!File.Exists(info2 + @"\" + info4.Name)) info4.MoveTo(info2 + @"\" + info4.Name);
+                            if (!File.Exists(newDir + @"\" + file.Name)) file.MoveTo(newDir + @"\" + file.Name);
                         }
                     }
                     // Without this refresh, later reads through ConfigurationManager.AppSettings
