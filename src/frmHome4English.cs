@@ -389,7 +389,7 @@ namespace Home4English
         {
             Microsoft.Win32.RegistryKey key;
             DateTime lastUpdate;
-            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Global Education\\Home4English " + Application.ProductVersion); ;
+            key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey("SOFTWARE\\Global Education\\Home4English " + Application.ProductVersion);
             try
             {
                 lastUpdate = Convert.ToDateTime(key.GetValue("lastupdate", System.DateTime.Now.AddDays(-3)));
@@ -1359,8 +1359,7 @@ namespace Home4English
 		{
 			try
 			{
-				byte[] x = getFileBinary(filename);
-				return x;
+				return getFileBinary(filename);
 			}
 			catch(Exception e)
 			{
@@ -1762,25 +1761,23 @@ namespace Home4English
                 Int32 newWidthHEIGHT = 117;
                 Int32 newWidthWIDTH = 76;
                 System.Drawing.Image imgInput = System.Drawing.Image.FromFile(url);
-                System.Drawing.Imaging.ImageFormat thisFormat = imgInput.RawFormat;
 
-                Int32 newHeight;
                 Int32 newwidth = imgInput.Width;
                 Int32 newheight = imgInput.Height;
                 Double result;
 
                 if (newWidth == 0)
                 {
-                    result = Math.Min((double)newWidthHEIGHT / (double)newwidth, (double)newWidthWIDTH / (double)newheight);
+                    result = Math.Min((double)newWidthHEIGHT / newwidth, (double)newWidthWIDTH / newheight);
                 }
                 else
                 {
-                    result = Math.Min((double)newWidth / (double)newwidth, (double)newWidth / (double)newheight);
+                    result = Math.Min((double)newWidth / newwidth, (double)newWidth / newheight);
                 }
                 if (result < 1)
                 {
-                    newwidth = (int)Math.Floor((double)(result * newwidth));
-                    newheight = (int)Math.Floor((double)(result * newheight));
+                    newwidth = (int)Math.Floor(result * newwidth);
+                    newheight = (int)Math.Floor(result * newheight);
                 }
                 imgInput.Dispose();
                 returnResult = " width=\"" + newwidth.ToString() + "px\" height=\"" + newheight.ToString() + "px\" ";
@@ -2038,8 +2035,7 @@ namespace Home4English
 
         private static bool isUpdatedFile(FileInfo[] files)
         {
-            bool ret = false;
-            if (files.Length == 0) {ret = false;} else{
+            if (files.Length == 0) {return false;} else{
             for (int i = 0; i < files.Length; i++)
             {
                 DataSet data = loadData(decryptFile(files[i].FullName));
@@ -2052,14 +2048,14 @@ namespace Home4English
                     }
                 }
             }}
-            return ret;
+            return false;
         }
 
         private void gotoLearnOldUnit(object sender, System.EventArgs e)
         {
             OpenFileDialog openFile = new OpenFileDialog();
             System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            openFile.InitialDirectory = config.AppSettings.Settings["BackUpH4E"].Value.ToString();
+            openFile.InitialDirectory = config.AppSettings.Settings["BackUpH4E"].Value;
             openFile.Filter = "H4E|*.h4e";
             if (openFile.ShowDialog() == DialogResult.OK)
             {
@@ -2153,7 +2149,7 @@ namespace Home4English
             try
             {
                 System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-                if (config.AppSettings.Settings["BackUpH4E"].Value.ToString() == "") 
+                if (config.AppSettings.Settings["BackUpH4E"].Value == "") 
                 {
                     String strBackUpPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\BackUpH4E\\";
                     DirectoryInfo fInfo = new DirectoryInfo(strBackUpPath);
@@ -2175,7 +2171,7 @@ namespace Home4English
         private void backUpData(string filename)
         {
             System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
-            string strBackUpPath = config.AppSettings.Settings["BackUpH4E"].Value.ToString();
+            string strBackUpPath = config.AppSettings.Settings["BackUpH4E"].Value;
             DirectoryInfo fInfo = new DirectoryInfo(strBackUpPath);
             if (!fInfo.Exists)
             {
