@@ -1686,8 +1686,8 @@ namespace Home4English
                 if (MyFile.Name != ""){
                     DataSet data = loadData(decryptFile(MyFile.FullName));
                     if (data.Tables.Count != 0){
-                        DataTable dtTriThucMoi = data.Tables[strTableName];
-                        if (dtTriThucMoi != null && dtTriThucMoi.Rows.Count > 0){
+                        DataTable dtContent = data.Tables[strTableName];
+                        if (dtContent != null && dtContent.Rows.Count > 0){
                             setPanelDisplay();
                             if (iOption == 1){
                                 wb.DocumentText = buildDynamicContent(data, strTableName, title);
@@ -1706,21 +1706,21 @@ namespace Home4English
         public string buildDynamicContent(DataSet ds, string strTableName, string title)
         {
             string html = "";
-            DataTable dtTriThucMoi = ds.Tables[strTableName];
-            if (dtTriThucMoi != null && dtTriThucMoi.Rows.Count > 0){
+            DataTable dtContent = ds.Tables[strTableName];
+            if (dtContent != null && dtContent.Rows.Count > 0){
                 string head = createTag("head","",createTag("title","","Home4English - Học tiếng Anh offline"));
                 string body = "";
                 body = body + "<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" width=\"100%\"><tr>" +
                 "<td height=\"5\"><div style=\"font-family: verdana;font-size: 12pt;font-weight: bold;color:#3399FF;\">Sunrise Learning >> " + title + "</div></td></tr>" +
                 "<tr><td height=\"10\"></td></tr>";
-                body += createTag("tr", "", createTag("td", "", createTag("strong", "", createTag("span", "", createTag("a href=\"http://www.learning-portal.example/ViewDetail.aspx?contentID=" + dtTriThucMoi.Rows[0]["content_id"].ToString() + "\"", "", dtTriThucMoi.Rows[0]["title"].ToString())))));
+                body += createTag("tr", "", createTag("td", "", createTag("strong", "", createTag("span", "", createTag("a href=\"http://www.learning-portal.example/ViewDetail.aspx?contentID=" + dtContent.Rows[0]["content_id"].ToString() + "\"", "", dtContent.Rows[0]["title"].ToString())))));
                 body += "<tr><td>";
-                body += createTag("table width=\"150px\" align=\"left\" style=\"padding-right: 3px;\"", "", buildMediaContent(dtTriThucMoi.Rows[0], "image_url", true));
+                body += createTag("table width=\"150px\" align=\"left\" style=\"padding-right: 3px;\"", "", buildMediaContent(dtContent.Rows[0], "image_url", true));
                 body += "<div style=\"text-align: justify\">";
-                body += createTag("strong", "", createTag("p style=\"line-height: 150%; text-align: justify;\"", "", createTag("span style=\"font-size: 10pt; line-height: 150%; font-family: 'Arial','sans-serif';\"", "", dtTriThucMoi.Rows[0]["teaser"].ToString())));
-                body += createTag("span", "", createTag("p style=\"line-height: 150%; text-align: justify;\"", "", dtTriThucMoi.Rows[0]["content_full"].ToString()));
+                body += createTag("strong", "", createTag("p style=\"line-height: 150%; text-align: justify;\"", "", createTag("span style=\"font-size: 10pt; line-height: 150%; font-family: 'Arial','sans-serif';\"", "", dtContent.Rows[0]["teaser"].ToString())));
+                body += createTag("span", "", createTag("p style=\"line-height: 150%; text-align: justify;\"", "", dtContent.Rows[0]["content_full"].ToString()));
                 body += "</div></td></tr>";
-                body += createTag("tr", "", createTag("td height=\"10\"", "", createTag("em", "", createTag("span", "", dtTriThucMoi.Rows[0]["source"].ToString()))));
+                body += createTag("tr", "", createTag("td height=\"10\"", "", createTag("em", "", createTag("span", "", dtContent.Rows[0]["source"].ToString()))));
                 body += "</table>";
                 html = createTag("html","",head + body);
             }
@@ -1731,13 +1731,13 @@ namespace Home4English
         {
             
             string html = "";
-            DataTable dtTriThucMoi = ds.Tables[strTableName];
-            if (dtTriThucMoi != null && dtTriThucMoi.Rows.Count > 0)
+            DataTable dtContent = ds.Tables[strTableName];
+            if (dtContent != null && dtContent.Rows.Count > 0)
             {
                 string head = createTag("head", "", createTag("title", "", "Home4English - Học tiếng Anh offline"));
                 string body = "";
                 body += "<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" width=\"100%\"><tr><td height=\"5\"><div style=\"font-family: verdana;font-size: 12pt;font-weight: bold;color:#3399FF;\">Sunrise Learning >> " + title + "</div></td></tr><tr><td height=\"10\"></td></tr><tr><td>";
-                foreach (System.Data.DataRow row in dtTriThucMoi.Rows)
+                foreach (System.Data.DataRow row in dtContent.Rows)
                 {
                     body += createTag("table width=\"150px\" align=\"left\" style=\"padding-right: 3px;\"", "", buildMediaContent(row, "image_url", true));
                     body += "<div style=\"text-align: justify\">";
@@ -1905,11 +1905,11 @@ namespace Home4English
             if (tvHeThongDaiLy != null && tvHeThongDaiLy.Nodes.Count > 0)
             {
                 bool bNoResult = true;
-                TreeNode[] nIndex = root.Nodes.Find(strNodeName, false);
-                if (nIndex != null && nIndex.Length > 0 && rows != null && rows.Length > 0)
+                TreeNode[] regionNodes = root.Nodes.Find(strNodeName, false);
+                if (regionNodes != null && regionNodes.Length > 0 && rows != null && rows.Length > 0)
                 {
                     bNoResult = false;
-                    TreeNode node = nIndex[0];
+                    TreeNode node = regionNodes[0];
                     node.Nodes.Clear();
                     foreach (DataRow row in rows)
                     {
@@ -1919,9 +1919,9 @@ namespace Home4English
                         node.Nodes.Add(nd);
                     }
                 }
-                if (strNodeName == "ndMienBac" && bNoResult == false && nIndex[0].Nodes.Count >0)
+                if (strNodeName == "ndMienBac" && bNoResult == false && regionNodes[0].Nodes.Count >0)
                 {
-                    TreeNode n = nIndex[0].Nodes[0];
+                    TreeNode n = regionNodes[0].Nodes[0];
                     tvHeThongDaiLy.SelectedNode = n;
                     int iCategoryAgentID = int.Parse(n.Name);
                     displayDetailAgentInfo(iCategoryAgentID, n.Text);
@@ -2152,8 +2152,8 @@ namespace Home4English
                 if (config.AppSettings.Settings["BackUpH4E"].Value == "") 
                 {
                     String strBackUpPath = Path.GetDirectoryName(Application.ExecutablePath) + "\\BackUpH4E\\";
-                    DirectoryInfo fInfo = new DirectoryInfo(strBackUpPath);
-                    if (!fInfo.Exists)
+                    DirectoryInfo dirInfo = new DirectoryInfo(strBackUpPath);
+                    if (!dirInfo.Exists)
                     {
                         System.IO.Directory.CreateDirectory(Path.GetDirectoryName(Application.ExecutablePath) + "\\BackUpH4E\\");
                     }
@@ -2172,18 +2172,18 @@ namespace Home4English
         {
             System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             string strBackUpPath = config.AppSettings.Settings["BackUpH4E"].Value;
-            DirectoryInfo fInfo = new DirectoryInfo(strBackUpPath);
-            if (!fInfo.Exists)
+            DirectoryInfo dirInfo = new DirectoryInfo(strBackUpPath);
+            if (!dirInfo.Exists)
             {
                 System.IO.Directory.CreateDirectory(strBackUpPath);
             }
-            FileInfo fInfo2 = new FileInfo(filename);
-            if (fInfo2.Exists)
+            FileInfo fileInfo = new FileInfo(filename);
+            if (fileInfo.Exists)
             {
-                String[] arrfile = System.IO.Directory.GetFiles(strBackUpPath, fInfo2.Name, System.IO.SearchOption.TopDirectoryOnly);                
+                String[] arrfile = System.IO.Directory.GetFiles(strBackUpPath, fileInfo.Name, System.IO.SearchOption.TopDirectoryOnly);                
                 if (arrfile.Length == 0)
                 {
-                   System.IO.File.Copy(fInfo2.FullName, strBackUpPath + "\\" + fInfo2.Name, true);
+                   System.IO.File.Copy(fileInfo.FullName, strBackUpPath + "\\" + fileInfo.Name, true);
                 }
             }
         }
