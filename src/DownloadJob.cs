@@ -315,9 +315,7 @@ namespace Home4English
                     {
                         // Every entry is written to the same path, so with several entries only
                         // the last one remains.
-                        string fileName = zipfilename;
-
-                        if (fileName != String.Empty)
+                        if (zipfilename != String.Empty)
                         {
                             using (FileStream streamWriter = File.Create(zipfilename))
                             {
