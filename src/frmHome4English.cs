@@ -2035,7 +2035,6 @@ namespace Home4English
 
         private static bool isUpdatedFile(FileInfo[] files)
         {
-            if (files.Length == 0) {return false;} else{
             for (int i = 0; i < files.Length; i++)
             {
                 DataSet data = loadData(decryptFile(files[i].FullName));
@@ -2047,7 +2046,7 @@ namespace Home4English
                         return true;
                     }
                 }
-            }}
+            }
             return false;
         }
 
